@@ -241,6 +241,7 @@ public class JobTests : GameTest
     public void Start_panel_and_ui_adaptation()
     {
         Load();
+        Game.gameoverPanel.gameObject.SetActive(true);
         Game.startPanel.ShowStartPanel();
         Assert.False(Game.gamePanel.gameObject.activeSelf || Game.gameoverPanel.gameObject.activeSelf);
         Screen.height = 2340;

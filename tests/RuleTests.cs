@@ -89,6 +89,7 @@ public class RuleTests : GameTest
             AndroidAdController.rewardOutcome = outcome;
             ads.ShowRewardBasedVideoAd(reward, notFinished, noAd);
         }
+        ads.InitAd(enSDKType.Admob, enAdType.Interstitial, "app", "inter");
         ads.DoNoAdmobRewardVedioAd();
         ads.InitAd(enSDKType.Admob, enAdType.Full, "app", "full");
         ads.DoNoAdmobRewardVedioAd();
