@@ -18,7 +18,7 @@ public class GameoverPanel : MonoBehaviour
 
     public Text homeButtonText;
 
-    private int rewardCount;
+    private long rewardCount;
     // Start is called before the first frame update
     void Start()
     {
@@ -37,8 +37,8 @@ public class GameoverPanel : MonoBehaviour
 
 
 
-        // The reward equals the day's bid amount, cast to int.
-        rewardCount = (int)GameManager.gameManagerInstace.gamePanel.computer.touRuMoneyCount;
+        // The reward equals the day's bid amount.
+        rewardCount = GameManager.gameManagerInstace.gamePanel.computer.touRuMoneyCount;
 
         if (GameManager.gameManagerInstace.isWin)
         {

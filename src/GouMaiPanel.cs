@@ -27,9 +27,9 @@ public class GouMaiPanel : MonoBehaviour
     {
         thisShangPin = shangPin;
         totalPrice = shangPin.thisShangPinData.jiaGe;
-        // The discount price is 70% of full price, truncated by the int cast. For example, a price
+        // The discount price is 70% of full price, truncated by the cast. For example, a price
         // of 999 gives 699.
-        offPrice =(int)( totalPrice*0.7f);
+        offPrice =(long)( totalPrice*0.7f);
         if (CommonDefine.isChinese)
         {
             priceText.text = "价格：" + CommonDefine.NumberToString(totalPrice);

@@ -79,7 +79,7 @@ public class ShouZuPanel : MonoBehaviour
         // Maps the bar's 0..1 onto a 0.5..1.5 multiplier. For example, estimated rent of 1000 at
         // value 0.8 gives 1300.
         currenBiLi = bar.value + 0.5f;
-        currentZuJin = (int)(currenBiLi * totalZuJin);
+        currentZuJin = (long)(currenBiLi * totalZuJin);
         if (CommonDefine.isChinese)
         {
             currentZuJinText.text = "实收租金：¥" + CommonDefine.NumberToString(currentZuJin);

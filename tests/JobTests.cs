@@ -87,6 +87,10 @@ public class JobTests : GameTest
         Assert.Equal("12500", PlayerPrefs.GetString(CommonDefine.MoneyCountKey));
         Assert.Equal("Reward is not on screen", Play("tap Reward"));
         Sees(Play("tap Home"), "Day: Day 2", "StartLabel: Start");
+        // A stake past the int range is paid back whole.
+        CommonDefine.moneyCount = 10000000000;
+        Sees(Play("tap Start", "tap Quarter", "wait 17", "tap Reward"), "Money: 125Y");
+        Assert.Equal(12500000000, CommonDefine.moneyCount);
     }
 
     [Fact]
@@ -116,6 +120,11 @@ public class JobTests : GameTest
         CommonDefine.moneyCount = 20000;
         Sees(Play("tap Store", "tap 2", "tap OffPrice"), "Money: 6000", "2: white", "Prompt: Successful purchase ");
         Assert.False(CommonDefine.ShangPinNeedBuy(2));
+        // A 70% price past the int range is charged whole.
+        CommonDefine.shangPinConfigData[5].jiaGe = 5000000000;
+        CommonDefine.moneyCount = 10000000000;
+        Sees(Play("tap 5", "tap OffPrice"), "Money: 65.0Y");
+        Assert.Equal(6500000000, CommonDefine.moneyCount);
     }
 
     [Fact]
@@ -141,6 +150,11 @@ public class JobTests : GameTest
         Load();
         Assert.DoesNotContain("Estimate: Estimated rent：¥400", scene.Show().Split('\n'));
         Assert.Equal(money + rent, CommonDefine.moneyCount);
+        // A rent past the int range is collected whole.
+        CommonDefine.shangPinConfigData[1].profitPerWeek = 5000000000;
+        Game.gamePanel.shouZuPanel.ShowShouZuPanel();
+        Play("wait 1", "tap OK");
+        Assert.Equal(money + rent + (long)((Game.gamePanel.shouZuPanel.bar.value + 0.5f) * 5000000000), CommonDefine.moneyCount);
     }
 
     [Fact]
