@@ -33,16 +33,16 @@ public class MoneyPanel : MonoBehaviour
     public void RefreshCurrentMoneyText(long count)
     {
         currentMoneyText.text = CommonDefine.NumberToString(count);
-        long ysBati = count - CommonDefine.moneyCount;
-        if (ysBati > 0)
+        long bianDongCount = count - CommonDefine.moneyCount;
+        if (bianDongCount > 0)
         {
-            GameManager.gameManagerInstace.ShowMessage("+" + CommonDefine.NumberToString(ysBati), false,currentMoneyText.transform.position);
+            GameManager.gameManagerInstace.ShowMessage("+" + CommonDefine.NumberToString(bianDongCount), false,currentMoneyText.transform.position);
             TeXiaoPrefab getMoneyTeXiaoPre = Instantiate(getMoneyTeXiaoPrefab, teXiaoHolderTra);
             getMoneyTeXiaoPre.transform.position = new Vector3(transform.position.x, transform.position.y, 0);
         }
-        else if (ysBati < 0)
+        else if (bianDongCount < 0)
         {
-            GameManager.gameManagerInstace.ShowMessage(CommonDefine.NumberToString(ysBati), true, currentMoneyText.transform.position);
+            GameManager.gameManagerInstace.ShowMessage(CommonDefine.NumberToString(bianDongCount), true, currentMoneyText.transform.position);
             TeXiaoPrefab useMoneyTeXiaoPre = Instantiate(useMoneyTeXiaoPrefab, teXiaoHolderTra);
             useMoneyTeXiaoPre.transform.position = new Vector3(currentMoneyText.transform.position.x, currentMoneyText.transform.position.y, 0);
         }
