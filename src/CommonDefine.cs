@@ -103,9 +103,9 @@ public class CommonDefine
     {
         Dictionary<int, ShangPinData> configData = new Dictionary<int, ShangPinData>();
 
-        TextAsset dayspTextAsset = Resources.Load("ShangPinConfigData") as TextAsset;
-        string[] temp = dayspTextAsset.text.Split(new string[] { "\r\n" }, StringSplitOptions.None);
-        foreach (string data in temp)
+        TextAsset shangPinTextAsset = Resources.Load("ShangPinConfigData") as TextAsset;
+        string[] lines = shangPinTextAsset.text.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+        foreach (string data in lines)
         {
             string[] dataStrs = data.Split(new string[] { CommonDefine.splitChar }, StringSplitOptions.None);
             int shangPinIndex = int.Parse(dataStrs[0]);
@@ -328,10 +328,10 @@ public class CommonDefine
         string str = enumValue.ToString();
 
         //获取对应的枚举字段。
-        FieldInfo filed = enumValue.GetType().GetField(str);
+        FieldInfo field = enumValue.GetType().GetField(str);
 
         //返回指定类型自定义属性的自定义属性数组。
-        object[] objs = (object[])filed.GetCustomAttributes(typeof(DescriptionAttribute), false);
+        object[] objs = field.GetCustomAttributes(typeof(DescriptionAttribute), false);
 
         if (objs == null || objs.Length == 0)
         {
