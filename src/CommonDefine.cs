@@ -313,7 +313,7 @@ public class CommonDefine
         }
         else if (colorIndex == 6)
         {
-            color = new Color(0 / 255f, 0 / 255f, 0 / 255f, 1);
+            color = Color.black;
         }
         else if (colorIndex == 7)
         {

@@ -27,11 +27,11 @@ public class PromptMessagePrefab : MonoBehaviour
         thisText.text = text;
         if (isError)
         {
-            thisText.color = new Color(255 / 255f, 0 / 255f, 0 / 255);
+            thisText.color = Color.red;
         }
         else
         {
-            thisText.color =new Color(0 / 255f, 255 / 255f, 0 / 255f);
+            thisText.color = Color.green;
         }
         gameObject.SetActive(true);
         StartCoroutine(ShowPrompt(startPos));
