@@ -159,7 +159,7 @@ public class ComputerPrefab : MonoBehaviour
         else
         {
             // For example, a stake of 1000 and a value of 1200 give 20.
-            dayYingLiBiLi = (float)(currentGuPiaoMoney - touRuMoneyCount) / (float)touRuMoneyCount * 100;
+            dayYingLiBiLi = (float)(currentGuPiaoMoney - touRuMoneyCount) / touRuMoneyCount * 100;
         }
         if (dayYingLiBiLi >= 0)
         {

@@ -101,7 +101,7 @@ public class GameManager : MonoBehaviour
         }
         // The field of view scales with screen height over width: 60 at 9:16, about 73 at
         // 1080x2340.
-        float deviceRatio = ((float)Screen.height / (float)Screen.width) * (1080f / 1920f);
+        float deviceRatio = ((float)Screen.height / Screen.width) * (1080f / 1920f);
         Camera.main.fieldOfView = deviceRatio * 60f;
         storePanel.InitStorePanelContent();
     }
