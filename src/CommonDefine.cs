@@ -26,7 +26,7 @@ public class ShangPinData
 public class CommonDefine
 {
     /// <summary>
-    /// The Umeng call in GameManager.Start passes this same channel.
+    /// The Umeng call in GameManager.Start passes this channel.
     /// </summary>
     public const enChannelId channelId = enChannelId.TapTap;
     public const string AppId = "YOUR_APP_STORE_ID";

@@ -62,7 +62,7 @@ public class GameManager : MonoBehaviour
         // increment run once per process.
         if (!isGameInit)
         {
-            Umeng.Analytics.StartWithAppKeyAndChannelId("YOUR_UMENG_APP_KEY", enChannelId.TapTap.ToString());
+            Umeng.Analytics.StartWithAppKeyAndChannelId("YOUR_UMENG_APP_KEY", CommonDefine.channelId.ToString());
 
             AdController.adControllerInsta.InitAd(enSDKType.CSJ, enAdType.Banner, "YOUR_CSJ_APP_ID", "YOUR_CSJ_BANNER_ID", "");
             AdController.adControllerInsta.InitAd(enSDKType.CSJ, enAdType.Interstitial, "YOUR_CSJ_APP_ID", "YOUR_CSJ_INTERSTITIAL_ID", "");
