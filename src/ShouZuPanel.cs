@@ -16,8 +16,8 @@ public class ShouZuPanel : MonoBehaviour
     private long currentZuJin;//当前可收取租金 
 
     public Scrollbar bar;//进度条
-    float minX = 0.5f;
-    float maxX = 1.5f;
+    float minBiLi = 0.5f;
+    float maxBiLi = 1.5f;
     float currenBiLi;
     Coroutine barMoveCor;
     bool isShowBarMove;
@@ -78,7 +78,7 @@ public class ShouZuPanel : MonoBehaviour
     {
         // Maps the bar's 0..1 onto a 0.5..1.5 multiplier. For example, estimated rent of 1000 at
         // value 0.8 gives 1300.
-        currenBiLi = bar.value + 0.5f;
+        currenBiLi = bar.value + minBiLi;
         currentZuJin = (long)(currenBiLi * totalZuJin);
         if (CommonDefine.isChinese)
         {
